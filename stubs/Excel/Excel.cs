@@ -198,7 +198,11 @@ namespace Microsoft.Office.Interop.Excel
             this.book = book;
         }
 
-        public int SplitRow { get; set; }
+        public int SplitRow
+        {
+            get { return book.activeSheet.SheetView.SplitRow; }
+            set { book.activeSheet.SheetView.SplitRow = value; }
+        }
 
         public bool FreezePanes
         {
