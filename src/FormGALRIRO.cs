@@ -64,7 +64,7 @@ namespace GALRIRO
             {
                 // Releasing the COM references does not close Excel. The new workbook stays open
                 // and visible for the user to edit and save.
-                if (xlApp != null)
+                if (xlApp != null && Marshal.IsComObject(xlApp))
                 {
                     if (xlSheet != null) Marshal.ReleaseComObject(xlSheet);
                     if (xlSheets != null) Marshal.ReleaseComObject(xlSheets);
@@ -503,7 +503,7 @@ namespace GALRIRO
                             }
                             finally
                             {
-                                if (xlApp != null)
+                                if (xlApp != null && Marshal.IsComObject(xlApp))
                                 {
                                     if (xlSheet != null) Marshal.ReleaseComObject(xlSheet);
                                     if (xlSheets != null) Marshal.ReleaseComObject(xlSheets);
@@ -853,7 +853,7 @@ namespace GALRIRO
             }
             finally
             {
-                if (xlApp != null)
+                if (xlApp != null && Marshal.IsComObject(xlApp))
                 {
                     if (xlRange != null) Marshal.ReleaseComObject(xlRange);
                     if (xlSheet != null) Marshal.ReleaseComObject(xlSheet);
