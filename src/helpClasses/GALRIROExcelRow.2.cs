@@ -110,7 +110,7 @@ namespace GALRIRO.helpClasses
                 {
                     sRitningstyp = Convert.ToString(xlWorksheet.Cells[rowNr, 6].Value);
                     //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
-                    sRitningstyp = System.Text.RegularExpressions.Regex.Replace(sRitningstyp, @"\s+", " ");
+                    sRitningstyp = System.Text.RegularExpressions.Regex.Replace(sRitningstyp, @"\s+", "");
                 }
                 else
                 {
