@@ -45,7 +45,7 @@ namespace GALRIRO.helpClasses
         sUtvaldFBkod = sTransfilLine.Substring(33, 5).Trim().ToUpper();
         sUtvaldDokumentnummer = sTransfilLine.Substring(38, 27).Trim();
         sOverliggandeFBkod = sTransfilLine.Substring(1, 5).Trim().ToUpper();
-        sOverliggandeDokumentnummer = sTransfilLine.Substring(6, sTransfilLine.Length - 38).Trim();
+        sOverliggandeDokumentnummer = sTransfilLine.Substring(6, 27).Trim();
       }
     }
 
