@@ -229,8 +229,13 @@ namespace Microsoft.Office.Interop.Excel
 
         public dynamic this[object RowIndex, object ColumnIndex]
         {
-            get { return new Range(sheet, sheet.Cell(Convert.ToInt32(RowIndex), Convert.ToInt32(ColumnIndex)).AsRange()); }
-            set { new Range(sheet, sheet.Cell(Convert.ToInt32(RowIndex), Convert.ToInt32(ColumnIndex)).AsRange()).Value = value; }
+            get { return Cell(RowIndex, ColumnIndex); }
+            set { Cell(RowIndex, ColumnIndex).Value = value; }
+        }
+
+        private Range Cell(object row, object column)
+        {
+            return new Range(sheet, sheet.Cell(Convert.ToInt32(row), Convert.ToInt32(column)).AsRange());
         }
 
         /// <summary>Null for an empty cell, else its string, number (double), bool or date.</summary>
