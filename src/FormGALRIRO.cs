@@ -184,6 +184,7 @@ namespace GALRIRO
                                 while (!sr.EndOfStream)
                                 {
                                     string post = sr.ReadLine();
+                                    post = post.PadRight(500);
                                     char postType = post[0];
                                     // In the second pass the record types handled in the first
                                     // pass are skipped, so each line is processed exactly once.

@@ -58,6 +58,7 @@ namespace GALRIRO.Tests
             string directory = TestHelpers.NewWorkDirectory();
             string mrn = Path.Combine(directory, "delivery.mrn");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "delivery.mrn"), mrn);
+            File.AppendAllText(mrn, "\r\n");  // a trailing blank line
             Assert.Empty(TestHelpers.Click("btnExcelFromTrans", mrn));
             Assert.Equal(directory, Properties.Settings.Default.TransfilDirectory);
             using (var book = new XLWorkbook(Path.Combine(directory, "Book1.xlsx")))
