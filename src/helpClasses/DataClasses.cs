@@ -255,11 +255,12 @@ namespace GALRIRO.helpClasses
     /// <returns>En lång sträng som representerar f-posten som utskrivbar rad i textfil</returns>
     public string getF_Post_Row(F_Post f_Post)
     {
-      // Nominal row width is 1+1+32+20+10+64 = 128. The final 64-character padding also makes the
-      // row at least 128 characters long.
+      // Nominal row width is 1+1+32+20+10+64 = 128. The image file name, which a parsed long name
+      // replaces, is cut to its 32 columns; the final 64-character padding makes the row at least
+      // 128 characters long.
       return f_Post.sPosttyp +
              f_Post.sRutaNummer.PadRight(1) +
-             f_Post.sBildfilnamn.PadRight(32) +
+             f_Post.sBildfilnamn.PadRight(32).Substring(0, 32) +
              f_Post.sDigitaltFormat.PadRight(20) +
              f_Post.sDigitalVersion.PadRight(10) +
              f_Post.sLangtBildfilnamn.PadRight(64);

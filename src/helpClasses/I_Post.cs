@@ -20,8 +20,7 @@ namespace GALRIRO.helpClasses {
         #region Constructors
 
         /// <summary>
-        /// Needs at least 49 characters (positions 0-48). The sFBet column is not read here, so
-        /// sFBet stays null after parsing.
+        /// Needs at least 60 characters (positions 0-59).
         /// </summary>
         public I_Post(string sTransfilLine)
         {
@@ -32,6 +31,7 @@ namespace GALRIRO.helpClasses {
             sBladnummer = sTransfilLine.Substring(33, 5).Trim();
             sVersion = sTransfilLine.Substring(38, 6).Trim().ToUpper();
             sDokumenttypkod = sTransfilLine.Substring(44, 5).Trim().ToUpper();
+            sFBet = sTransfilLine.Substring(49, 11).Trim();
         }
 
         /// <summary>
@@ -62,8 +62,7 @@ namespace GALRIRO.helpClasses {
         #endregion
 
         /// <summary>
-        /// Writing a record built from a line throws, because its sFBet is null. Fields longer than
-        /// their columns are not cut and shift later columns.
+        /// Fields longer than their columns are not cut and shift later columns.
         /// </summary>
         public string getI_Post_Row(I_Post i_Post) {
             string sFileRow = "";

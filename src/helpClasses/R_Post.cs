@@ -128,18 +128,28 @@ namespace GALRIRO.helpClasses
             }
             sRitningstyp = sTransfilLine.Substring(49, 1).Trim();
 
-            // The variant and replaces fields stay null when their 32-character block is blank,
-            // unlike the other fields, which become empty strings.
+            // The variant and replaces fields become empty strings when their 32-character block is
+            // blank, like the other fields.
             if (sTransfilLine.Substring(50, 32).Trim().Length > 0)
             {
                 sVariantFBkod = sTransfilLine.Substring(50, 5).Trim().ToUpper();
                 sVariantDokumentnummer = sTransfilLine.Substring(55, 27).Trim();
+            }
+            else
+            {
+                sVariantFBkod = "";
+                sVariantDokumentnummer = "";
             }
 
             if (sTransfilLine.Substring(82, 32).Trim().Length > 0)
             {
                 sReplacesFBkod = sTransfilLine.Substring(82, 5).Trim().ToUpper();
                 sReplacesDokumentnummer = sTransfilLine.Substring(87, 27).Trim();
+            }
+            else
+            {
+                sReplacesFBkod = "";
+                sReplacesDokumentnummer = "";
             }
 
             if (sTransfilLine.Substring(114, 6).Trim().Length > 0)

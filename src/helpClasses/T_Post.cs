@@ -34,11 +34,11 @@ namespace GALRIRO.helpClasses
 
          }
 
-        //Retunerar en rad för T-post som en transfilsrad
+        //Retunerar en rad för T-post som en transfilsrad, utan bindestrecket som läsningen sätter tillbaka
         public string getT_Post_Row(T_Post t_Post)
         {
             return t_Post.sPosttyp +
-                t_Post.sObjekttillhorighet.PadRight(11);
+                Regex.Replace(t_Post.sObjekttillhorighet, "[-]", "").PadRight(11);
         }
     }
 }

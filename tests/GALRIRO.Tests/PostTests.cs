@@ -17,7 +17,7 @@ namespace GALRIRO.Tests
             var read = new R_Post(line);
             Assert.Equal(new[] { "R", "AB", "100-200", "00012", "F1234567890", "1", "CD", "OLD-1", "" },
                 new[] { read.sPosttyp, read.sFBkod, read.sDokumentnummer, read.sAntalBlad, read.sFbet, read.sRitningstyp, read.sReplacesFBkod, read.sReplacesDokumentnummer, read.sDocumentName });
-            Assert.Null(read.sVariantFBkod);
+            Assert.Equal(line, read.getR_Post_Row(read));
             Assert.Equal("00001", new R_Post("AB", "100-200", "", "", "0", null, null, null, null, null).sAntalBlad);
         }
 
@@ -31,6 +31,8 @@ namespace GALRIRO.Tests
             var padded = new B_Post("7", "Short", "RIT", "");
             Assert.Equal("B00007Short", padded.getB_Post_Row(padded).TrimEnd().Substring(0, 11));
             Assert.Equal("Short", new B_Post(padded.getB_Post_Row(padded)).sBladbenamning);
+            var longTitle = new B_Post("B00001Short".PadRight(38) + "RIT  " + new string('L', 40));
+            Assert.Equal("RIT  " + new string('L', 40), longTitle.getB_Post_Row(longTitle).Substring(38).TrimEnd());
         }
 
         [Fact]
@@ -48,7 +50,9 @@ namespace GALRIRO.Tests
         {
             var written = new T_Post("F1234-567890", "Dummy");
             Assert.Equal("TF1234567890", written.getT_Post_Row(written));
-            Assert.Equal("F1234-567890", new T_Post("TF1234567890").sObjekttillhorighet);
+            var read = new T_Post("TF1234567890");
+            Assert.Equal("F1234-567890", read.sObjekttillhorighet);
+            Assert.Equal("TF1234567890", read.getT_Post_Row(read));
         }
 
         [Fact]
@@ -59,6 +63,8 @@ namespace GALRIRO.Tests
             Assert.Equal(128, line.Length);
             Assert.Equal("plan 1.tif", new F_Post(line).sBildfilnamn);
             Assert.Equal("short.tif", new F_Post("F1short.tif".PadRight(64)).sBildfilnamn);
+            var longName = new F_Post("F1a.tif".PadRight(64) + new string('n', 40) + ".pdf");
+            Assert.Equal(new string('n', 40) + ".pdf", longName.getF_Post_Row(longName).Substring(64).TrimEnd());
         }
 
         [Fact]
@@ -83,7 +89,7 @@ namespace GALRIRO.Tests
             Assert.Equal("IIJ   500-600                    00001C     RIT  F1234567890", line);
             var read = new I_Post(line);
             Assert.Equal(new[] { "IJ", "500-600", "00001", "C", "RIT" }, new[] { read.sFBkod, read.sDokumentnummer, read.sBladnummer, read.sVersion, read.sDokumenttypkod });
-            Assert.Null(read.sFBet);
+            Assert.Equal(line, read.getI_Post_Row(read));
 
             var ret = new L_Post("kl", "700-800", "", "d", "rit", "010101", "U1");
             line = ret.getL_Post_Row(ret);
@@ -104,7 +110,7 @@ namespace GALRIRO.Tests
             A_Post version = drawing.Child_B_Posts.Single(p => p.Id == b).Child_A_Posts.Single(p => p.Id == a);
             version.addT_Post("TF1234567890");
             version.addF_Post("F1a.tif".PadRight(64));
-            tf.addI_Post("IIJ   500-600                    00001C     RIT  ");
+            tf.addI_Post("IIJ   500-600                    00001C     RIT  ".PadRight(500));
             tf.addL_Post("LKL   700-800                    00003D     RIT  240101U1234567");
             Assert.Equal(new[] { "AB", "Plan 1", "A", "F1234-567890", "a.tif", "IJ", "KL" },
                 new[] { tf.Child_R_Posts[0].sFBkod, tf.Child_R_Posts[0].Child_B_Posts[0].sBladbenamning, version.sVersion, version.Child_T_Posts[0].sObjekttillhorighet,
