@@ -18,8 +18,6 @@ namespace GALRIRO
         public FormGALRIRO()
         { 
             InitializeComponent();
-            var appSettings = ConfigurationManager.AppSettings;
-            var buildMode = appSettings.Get("AppUsedIn");
             var appSetting = ConfigurationManager.AppSettings["AppUsedIn"];
             // The header label shows the configured AppUsedIn target. If the setting is missing,
             // the label shows "till " followed by nothing.
@@ -33,7 +31,7 @@ namespace GALRIRO
             var xlApp = new Microsoft.Office.Interop.Excel.Application();
             var xlWorkBooks = xlApp.Workbooks;
             var xlWorkBook = xlWorkBooks.Add(Missing.Value);
-            var xlSheets = (xlApp.Worksheets);
+            var xlSheets = xlApp.Worksheets;
             Microsoft.Office.Interop.Excel.Worksheet xlSheet = xlSheets.Add(Missing.Value, Type.Missing, Type.Missing, Type.Missing);
             xlSheet.Name = "GALRIRO";
 
@@ -117,7 +115,6 @@ namespace GALRIRO
 
                     if (openFileDialog1.ShowDialog() == DialogResult.OK)
                     {
-                        string fileName = openFileDialog1.FileName;
                         Properties.Settings.Default.TransfilDirectory = Path.GetDirectoryName(openFileDialog1.FileName);
                         Properties.Settings.Default.Save();
 
@@ -211,7 +208,7 @@ namespace GALRIRO
                                                 // the file holds more than one R with the same
                                                 // FB-kod and document number. Each of them gets the
                                                 // link.
-                                                foreach (R_Post r_post in (tf.Child_R_Posts.Where(r_p => r_p.sFBkod == o_post.sUtvaldFBkod && r_p.sDokumentnummer == o_post.sUtvaldDokumentnummer)))
+                                                foreach (R_Post r_post in tf.Child_R_Posts.Where(r_p => r_p.sFBkod == o_post.sUtvaldFBkod && r_p.sDokumentnummer == o_post.sUtvaldDokumentnummer))
                                                 {
                                                     // An overlying drawing is added only once per R,
                                                     // keyed on its FB-kod plus document number. Repeated
@@ -232,7 +229,7 @@ namespace GALRIRO
                                             try
                                             {
                                                 O_Post o_post = new O_Post(post, 1);
-                                                foreach (R_Post r_post in (tf.Child_R_Posts.Where(r_p => r_p.sFBkod == o_post.sUtvaldFBkod && r_p.sDokumentnummer == o_post.sUtvaldDokumentnummer)))
+                                                foreach (R_Post r_post in tf.Child_R_Posts.Where(r_p => r_p.sFBkod == o_post.sUtvaldFBkod && r_p.sDokumentnummer == o_post.sUtvaldDokumentnummer))
                                                 {
                                                     if (r_post.Child_O_Posts.Count(o_p => o_p.sOverliggandeFBkod == o_post.sOverliggandeFBkod && o_p.sOverliggandeDokumentnummer == o_post.sOverliggandeDokumentnummer) == 0)
                                                     { 
@@ -253,11 +250,6 @@ namespace GALRIRO
                                             break;
                                     }
                                 }
-                                sr.Dispose();
-                                sr.Close();
-
-                                fileStream.Dispose();
-                                fileStream.Close();
                             }
                         }
                         using (WaitCursor wait = new WaitCursor())
@@ -269,7 +261,7 @@ namespace GALRIRO
 
                             var xlWorkBook = xlWorkBooks.Add(Missing.Value);
 
-                            var xlSheets = (xlApp.Worksheets);
+                            var xlSheets = xlApp.Worksheets;
 
                             Microsoft.Office.Interop.Excel.Worksheet xlSheet = xlSheets.Add(Missing.Value, Type.Missing, Type.Missing, Type.Missing);
                             xlSheet.Name = "GALRIRO";
@@ -594,7 +586,7 @@ namespace GALRIRO
                             bool sheetExists = false;
                             try
                             {
-                                xlSheet = (xlWorkSheets["GALRIRO"]);
+                                xlSheet = xlWorkSheets["GALRIRO"];
                                 sheetExists = true;
                             } 
                             catch
