@@ -41,8 +41,8 @@ namespace GALRIRO
                 CreateExcelWithHeader(xlSheet);
 
                 // Create a new Worksheet, a 'dummy' to be edited and printed, containing the above Delivery Notification
-                var buildMode = ConfigurationManager.AppSettings.Get("AppUsedIn");
-                if (buildMode == "BRA")
+                var appUsedIn = ConfigurationManager.AppSettings.Get("AppUsedIn");
+                if (appUsedIn == "BRA")
                 {
                     CreateExcelLevBeskedBRA(xlSheets);
                 }
@@ -272,8 +272,8 @@ namespace GALRIRO
                                 CreateExcelWithHeader(xlSheet);
 
                                 // Create a new Worksheet, a 'dummy' to be edited and printed, containing the above Delivery Notification
-                                var buildMode = ConfigurationManager.AppSettings.Get("AppUsedIn");
-                                if (buildMode == "BRA")
+                                var appUsedIn = ConfigurationManager.AppSettings.Get("AppUsedIn");
+                                if (appUsedIn == "BRA")
                                 {
                                     CreateExcelLevBeskedBRA(xlSheets);
                                 }
@@ -566,12 +566,12 @@ namespace GALRIRO
                                 
                         if (bOK) 
                         { 
-                            bool fileHasErrors = false;
+                            bool anyRowSelected = false;
                             bool errorTextHasBeenWritten = false;
                             int rowCount = 0;
                             // A row counts as selected when its Urval cell contains '1', 'X' or
                             // 'x' anywhere in the text.
-                            char [] RitnPåFB_Separator = new char[] {'1', 'X', 'x'};
+                            char [] selectionMarks = new char[] {'1', 'X', 'x'};
 
                             TransfilElements tf = new TransfilElements();
 
@@ -610,9 +610,9 @@ namespace GALRIRO
                                     for (iNr = 2; iNr <= rowCount; iNr++)
                                     {
                                         GALRIROExcelRow galriroRow = new GALRIROExcelRow(xlSheet, iNr);
-                                        if (galriroRow.sUrval.IndexOfAny(RitnPåFB_Separator) != -1)
+                                        if (galriroRow.sUrval.IndexOfAny(selectionMarks) != -1)
                                         {
-                                            fileHasErrors = true;
+                                            anyRowSelected = true;
                                         }
                                     }
 
@@ -620,11 +620,11 @@ namespace GALRIRO
                                     {
                                         GALRIROExcelRow galriroRow = new GALRIROExcelRow(xlSheet, iNr);
 
-                                        int index = galriroRow.sUrval.IndexOfAny(RitnPåFB_Separator);
+                                        int index = galriroRow.sUrval.IndexOfAny(selectionMarks);
                                         // When any row is selected, unselected rows are skipped
                                         // entirely. Their old error text in column 22 is left as
                                         // it was.
-                                        if (!fileHasErrors || (fileHasErrors && index != -1))
+                                        if (!anyRowSelected || (anyRowSelected && index != -1))
                                         { 
                                             if (galriroRow.AnyErrors())
                                             {
@@ -666,8 +666,8 @@ namespace GALRIRO
                                         {
                                             GALRIROExcelRow galriroRow = new GALRIROExcelRow(xlSheet, iNr);
 
-                                            int index = galriroRow.sUrval.IndexOfAny(RitnPåFB_Separator);
-                                            if (!fileHasErrors || (fileHasErrors && index != -1)) 
+                                            int index = galriroRow.sUrval.IndexOfAny(selectionMarks);
+                                            if (!anyRowSelected || (anyRowSelected && index != -1)) 
                                             { 
                                                 B_Post bPost;
                                                 A_Post aPost;
@@ -707,8 +707,8 @@ namespace GALRIRO
                                                         aPost.addF_Post(fPost);
                                                     }
 
-                                                    string overligandeFBet = String.Empty;
-                                                    string overligandeDokumentnr = String.Empty;
+                                                    string overliggandeFBkod = String.Empty;
+                                                    string overliggandeDokumentnr = String.Empty;
                                                     int overliggandeCount = 0;
 
                                                     char [] overligPost_separator = new char[] {','};
@@ -722,12 +722,12 @@ namespace GALRIRO
                                                     {
                                                         if (overliggandeCount % 2 == 0)
                                                         {
-                                                            overligandeFBet = overliggande;
+                                                            overliggandeFBkod = overliggande;
                                                         }
                                                         else 
                                                         {
-                                                            overligandeDokumentnr = overliggande;
-                                                            O_Post oPost = new O_Post(galriroRow.sFBKod, galriroRow.sDokumentnummer, overligandeFBet, overligandeDokumentnr);
+                                                            overliggandeDokumentnr = overliggande;
+                                                            O_Post oPost = new O_Post(galriroRow.sFBKod, galriroRow.sDokumentnummer, overliggandeFBkod, overliggandeDokumentnr);
                                                             rPost.addO_Post(oPost);
                                                         }
                                                         overliggandeCount++;
@@ -1050,13 +1050,13 @@ namespace GALRIRO
             {
                 // A missing AppUsedIn setting returns null, which matches neither branch, so no
                 // columns are hidden.
-                var buildMode = ConfigurationManager.AppSettings.Get("AppUsedIn");
+                var appUsedIn = ConfigurationManager.AppSettings.Get("AppUsedIn");
                 // Hide Ritn.typ
-                if (buildMode == "BORIS")
+                if (appUsedIn == "BORIS")
                 { 
                     xlSheet.Cells[1, 6].EntireColumn.Hidden = true;
                 }
-                if (buildMode == "BRA")
+                if (appUsedIn == "BRA")
                 {
                     xlSheet.Cells[1, 20].EntireColumn.Hidden = true;
                     xlSheet.Cells[1, 14].EntireColumn.Hidden = true;
