@@ -128,17 +128,14 @@ namespace GALRIRO.helpClasses {
         /// version "AB" and date "230115" give "AAB    230115...".
         /// </summary>
         public string getA_Post_Row(A_Post a_Post) {
-            string sFileRow = "";
-
-            sFileRow = a_Post.sPosttyp +
-                       a_Post.sVersion.PadRight(6) +
-                       a_Post.sVersionsdatum.PadRight(6) +
-                       a_Post.sFormatkod.PadRight(2) +
-                       a_Post.sBildkortsrutor.PadRight(1) +
-                       a_Post.sForsvarsSekretessKod.PadRight(1) +
-                       a_Post.sAffarsSekretessKod.PadRight(1) +
-                       a_Post.sForetagsinterntSekretessKod.PadRight(1);
-            return sFileRow;
+            return a_Post.sPosttyp +
+                   a_Post.sVersion.PadRight(6) +
+                   a_Post.sVersionsdatum.PadRight(6) +
+                   a_Post.sFormatkod.PadRight(2) +
+                   a_Post.sBildkortsrutor.PadRight(1) +
+                   a_Post.sForsvarsSekretessKod.PadRight(1) +
+                   a_Post.sAffarsSekretessKod.PadRight(1) +
+                   a_Post.sForetagsinterntSekretessKod.PadRight(1);
         }
     }
 }

@@ -88,13 +88,11 @@ namespace GALRIRO.helpClasses {
         /// leaves it, is cut to its column so the type code and long title keep their places.
         /// </summary>
         public string getB_Post_Row(B_Post b_Post) {
-            string sFileRow = "";
-            sFileRow = b_Post.sPosttyp +
-                       b_Post.sBladnummer.PadLeft(5, '0') +
-                       b_Post.sBladbenamning.PadRight(32).Substring(0, 32) +
-                       b_Post.sDokumenttypkod.PadRight(5) + 
-                       b_Post.sLongBladbenamning.PadRight(254);
-            return sFileRow;
+            return b_Post.sPosttyp +
+                   b_Post.sBladnummer.PadLeft(5, '0') +
+                   b_Post.sBladbenamning.PadRight(32).Substring(0, 32) +
+                   b_Post.sDokumenttypkod.PadRight(5) + 
+                   b_Post.sLongBladbenamning.PadRight(254);
         }
     }
 }

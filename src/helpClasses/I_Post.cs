@@ -65,15 +65,13 @@ namespace GALRIRO.helpClasses {
         /// Fields longer than their columns are not cut and shift later columns.
         /// </summary>
         public string getI_Post_Row(I_Post i_Post) {
-            string sFileRow = "";
-            sFileRow = i_Post.sPosttyp +
-                       i_Post.sFBkod.PadRight(5) +
-                       i_Post.sDokumentnummer.PadRight(27) +
-                       i_Post.sBladnummer.PadRight(5) +
-                       i_Post.sVersion.PadRight(6) +
-                       i_Post.sDokumenttypkod.PadRight(5) +
-                       i_Post.sFBet.PadRight(11);
-            return sFileRow;
+            return i_Post.sPosttyp +
+                   i_Post.sFBkod.PadRight(5) +
+                   i_Post.sDokumentnummer.PadRight(27) +
+                   i_Post.sBladnummer.PadRight(5) +
+                   i_Post.sVersion.PadRight(6) +
+                   i_Post.sDokumenttypkod.PadRight(5) +
+                   i_Post.sFBet.PadRight(11);
         }
     }
 }
