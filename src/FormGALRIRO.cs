@@ -203,7 +203,7 @@ namespace GALRIRO
                                                 // the second constructor argument differs (0 or 1).
                                                 // A line that fails to parse is dropped silently by
                                                 // the catch below, and the import goes on.
-                                                O_Post o_post = new O_Post(post, 0);
+                                                O_Post o_post = new O_Post(post, Constants.constO_post);
                                                 // One O/U line can apply to several R records when
                                                 // the file holds more than one R with the same
                                                 // FB-kod and document number. Each of them gets the
@@ -228,7 +228,7 @@ namespace GALRIRO
                                         case 'U':
                                             try
                                             {
-                                                O_Post o_post = new O_Post(post, 1);
+                                                O_Post o_post = new O_Post(post, Constants.constU_post);
                                                 foreach (R_Post r_post in tf.Child_R_Posts.Where(r_p => r_p.sFBkod == o_post.sUtvaldFBkod && r_p.sDokumentnummer == o_post.sUtvaldDokumentnummer))
                                                 {
                                                     if (r_post.Child_O_Posts.Count(o_p => o_p.sOverliggandeFBkod == o_post.sOverliggandeFBkod && o_p.sOverliggandeDokumentnummer == o_post.sOverliggandeDokumentnummer) == 0)
@@ -306,15 +306,15 @@ namespace GALRIRO
                                         }
 
                                         R_Post rPostObj = tf.Child_R_Posts[rNr];
-                                        xlSheet.Cells[iNr + 2, 4] = rPostObj.sFBkod;
-                                        xlSheet.Cells[iNr + 2, 5] = rPostObj.sDokumentnummer;
-                                        xlSheet.Cells[iNr + 2, 6] = rPostObj.sRitningstyp;
+                                        xlSheet.Cells[iNr + 2, Constants.colFBkod] = rPostObj.sFBkod;
+                                        xlSheet.Cells[iNr + 2, Constants.colRitningsnummer] = rPostObj.sDokumentnummer;
+                                        xlSheet.Cells[iNr + 2, Constants.colRitningstyp] = rPostObj.sRitningstyp;
                                         if (!string.IsNullOrEmpty(rPostObj.sReplacesFBkod))
                                         {
                                             string replacesEntryText = rPostObj.sReplacesFBkod + ',' + rPostObj.sReplacesDokumentnummer;
-                                            xlSheet.Cells[iNr + 2, 19] = replacesEntryText;
+                                            xlSheet.Cells[iNr + 2, Constants.colErsätterFBkodRitningsnummer] = replacesEntryText;
                                         }
-                                        xlSheet.Cells[iNr + 2, 20] = rPostObj.sFbet;
+                                        xlSheet.Cells[iNr + 2, Constants.colFörrådsbeteckning] = rPostObj.sFbet;
 
                                         // Beskrivande text på Excelrad för Blad på Ritning
                                         for (bNr = 0; bNr < rPostObj.Child_B_Posts.Count; bNr++)
@@ -327,21 +327,21 @@ namespace GALRIRO
                                             if (bNr > 0)
                                             {
                                                 iNr++;
-                                                xlSheet.Cells[iNr + 2, 4] = rPostObj.sFBkod;
-                                                xlSheet.Cells[iNr + 2, 5] = rPostObj.sDokumentnummer;
-                                                xlSheet.Cells[iNr + 2, 6] = rPostObj.sRitningstyp;
+                                                xlSheet.Cells[iNr + 2, Constants.colFBkod] = rPostObj.sFBkod;
+                                                xlSheet.Cells[iNr + 2, Constants.colRitningsnummer] = rPostObj.sDokumentnummer;
+                                                xlSheet.Cells[iNr + 2, Constants.colRitningstyp] = rPostObj.sRitningstyp;
                                                 if (!string.IsNullOrEmpty(rPostObj.sReplacesFBkod))
                                                 {
                                                     string replacesEntryText = rPostObj.sReplacesFBkod + ',' + rPostObj.sReplacesDokumentnummer;
-                                                    xlSheet.Cells[iNr + 2, 19] = replacesEntryText;
+                                                    xlSheet.Cells[iNr + 2, Constants.colErsätterFBkodRitningsnummer] = replacesEntryText;
                                                 }
-                                                xlSheet.Cells[iNr + 2, 20] = rPostObj.sFbet;
+                                                xlSheet.Cells[iNr + 2, Constants.colFörrådsbeteckning] = rPostObj.sFbet;
                                             }
 
                                             B_Post bPostObj = rPostObj.Child_B_Posts[bNr];
-                                            xlSheet.Cells[iNr + 2, 7] = bPostObj.sBladnummer;
-                                            xlSheet.Cells[iNr + 2, 8] = bPostObj.sDokumenttypkod;
-                                            xlSheet.Cells[iNr + 2, 10] = bPostObj.sBladbenamning;
+                                            xlSheet.Cells[iNr + 2, Constants.colBladnr] = bPostObj.sBladnummer;
+                                            xlSheet.Cells[iNr + 2, Constants.colDokumenttypkod] = bPostObj.sDokumenttypkod;
+                                            xlSheet.Cells[iNr + 2, Constants.colBladbenämning] = bPostObj.sBladbenamning;
                                             // Beskrivande text på Excelrad för Versionen av Blad
                                             for (aNr = 0; aNr < bPostObj.Child_A_Posts.Count; aNr++)
                                             {
@@ -351,30 +351,30 @@ namespace GALRIRO
                                                 if (aNr > 0)
                                                 {
                                                     iNr++;
-                                                    xlSheet.Cells[iNr + 2, 4] = rPostObj.sFBkod;
-                                                    xlSheet.Cells[iNr + 2, 5] = rPostObj.sDokumentnummer;
-                                                    xlSheet.Cells[iNr + 2, 6] = rPostObj.sRitningstyp;
+                                                    xlSheet.Cells[iNr + 2, Constants.colFBkod] = rPostObj.sFBkod;
+                                                    xlSheet.Cells[iNr + 2, Constants.colRitningsnummer] = rPostObj.sDokumentnummer;
+                                                    xlSheet.Cells[iNr + 2, Constants.colRitningstyp] = rPostObj.sRitningstyp;
                                                     if (!string.IsNullOrEmpty(rPostObj.sReplacesFBkod))
                                                     {
                                                         string replacesEntryText = rPostObj.sReplacesFBkod + ',' + rPostObj.sReplacesDokumentnummer;
-                                                        xlSheet.Cells[iNr + 2, 19] = replacesEntryText;
+                                                        xlSheet.Cells[iNr + 2, Constants.colErsätterFBkodRitningsnummer] = replacesEntryText;
                                                     }
-                                                    xlSheet.Cells[iNr + 2, 20] = rPostObj.sFbet;
-                                                    xlSheet.Cells[iNr + 2, 7] = bPostObj.sBladnummer;
-                                                    xlSheet.Cells[iNr + 2, 8] = bPostObj.sDokumenttypkod;
-                                                    xlSheet.Cells[iNr + 2, 10] = bPostObj.sBladbenamning;
+                                                    xlSheet.Cells[iNr + 2, Constants.colFörrådsbeteckning] = rPostObj.sFbet;
+                                                    xlSheet.Cells[iNr + 2, Constants.colBladnr] = bPostObj.sBladnummer;
+                                                    xlSheet.Cells[iNr + 2, Constants.colDokumenttypkod] = bPostObj.sDokumenttypkod;
+                                                    xlSheet.Cells[iNr + 2, Constants.colBladbenämning] = bPostObj.sBladbenamning;
                                                 }
 
                                                 A_Post aPostObj = bPostObj.Child_A_Posts[aNr];
-                                                xlSheet.Cells[iNr + 2, 9] = aPostObj.sVersion;
-                                                xlSheet.Cells[iNr + 2, 11] = aPostObj.sFormatkod;
-                                                xlSheet.Cells[iNr + 2, 12] = aPostObj.sVersionsdatum;
+                                                xlSheet.Cells[iNr + 2, Constants.colVersion] = aPostObj.sVersion;
+                                                xlSheet.Cells[iNr + 2, Constants.colFormatkod] = aPostObj.sFormatkod;
+                                                xlSheet.Cells[iNr + 2, Constants.colVersionsdatum] = aPostObj.sVersionsdatum;
                                                 // A secrecy code of "0" is shown as a blank cell,
                                                 // matching the header guidance of '1' or blank. Any
                                                 // other value is copied as is.
-                                                xlSheet.Cells[iNr + 2, 13] = (aPostObj.sForsvarsSekretessKod == "0") ? " " : aPostObj.sForsvarsSekretessKod;
-                                                xlSheet.Cells[iNr + 2, 14] = (aPostObj.sAffarsSekretessKod == "0") ? " " : aPostObj.sAffarsSekretessKod;
-                                                xlSheet.Cells[iNr + 2, 15] = (aPostObj.sForetagsinterntSekretessKod == "0") ? " " : aPostObj.sForetagsinterntSekretessKod;
+                                                xlSheet.Cells[iNr + 2, Constants.colFörsvarssekretess] = (aPostObj.sForsvarsSekretessKod == "0") ? " " : aPostObj.sForsvarsSekretessKod;
+                                                xlSheet.Cells[iNr + 2, Constants.colAffärssekretess] = (aPostObj.sAffarsSekretessKod == "0") ? " " : aPostObj.sAffarsSekretessKod;
+                                                xlSheet.Cells[iNr + 2, Constants.colFöretagsinternt] = (aPostObj.sForetagsinterntSekretessKod == "0") ? " " : aPostObj.sForetagsinterntSekretessKod;
                                                 string tPostString = string.Empty;
                                                 // Object affiliations are joined with commas into
                                                 // one cell; for example, two T records F1 and F2
@@ -392,7 +392,7 @@ namespace GALRIRO
                                                     {
                                                         tPostString = tPostString + ',' + tPostObj.sObjekttillhorighet;
                                                     }
-                                                    xlSheet.Cells[iNr + 2, 16] = tPostString;
+                                                    xlSheet.Cells[iNr + 2, Constants.colTillhörighetFBet] = tPostString;
                                                 }
 
                                                 string fPostString = string.Empty;
@@ -410,7 +410,7 @@ namespace GALRIRO
                                                     {
                                                         fPostString = fPostString + ',' + fPostObj.sBildfilnamn;
                                                     }
-                                                    xlSheet.Cells[iNr + 2, 17] = fPostString;
+                                                    xlSheet.Cells[iNr + 2, Constants.colBildfilnamn] = fPostString;
                                                 }
                                             }
                                         }
@@ -432,7 +432,7 @@ namespace GALRIRO
                                         }
                                         // The overlying list lands on the last row used by this
                                         // drawing, which is the row of its last sheet/version.
-                                        xlSheet.Cells[iNr + 2, 18] = oPostString;
+                                        xlSheet.Cells[iNr + 2, Constants.colÖverliggandeRitningar] = oPostString;
                                     }                                
                                 }
 
@@ -449,12 +449,12 @@ namespace GALRIRO
                                         L_Post lPostObj = tf.Child_L_Posts[lNr];
                                         // Column 3 (Återlämna) is set to "1" so the row is read
                                         // back as a return.
-                                        xlSheet.Cells[iNr + 2, 3] = "1";
-                                        xlSheet.Cells[iNr + 2, 4] = lPostObj.sFBkod;
-                                        xlSheet.Cells[iNr + 2, 5] = lPostObj.sDokumentnummer;
-                                        xlSheet.Cells[iNr + 2, 7] = lPostObj.sBladnummer;
-                                        xlSheet.Cells[iNr + 2, 9] = lPostObj.sVersion;
-                                        xlSheet.Cells[iNr + 2, 8] = lPostObj.sDokumenttypkod;
+                                        xlSheet.Cells[iNr + 2, Constants.colÅterlämna] = "1";
+                                        xlSheet.Cells[iNr + 2, Constants.colFBkod] = lPostObj.sFBkod;
+                                        xlSheet.Cells[iNr + 2, Constants.colRitningsnummer] = lPostObj.sDokumentnummer;
+                                        xlSheet.Cells[iNr + 2, Constants.colBladnr] = lPostObj.sBladnummer;
+                                        xlSheet.Cells[iNr + 2, Constants.colVersion] = lPostObj.sVersion;
+                                        xlSheet.Cells[iNr + 2, Constants.colDokumenttypkod] = lPostObj.sDokumenttypkod;
                                     }
                                 }
 
@@ -471,12 +471,12 @@ namespace GALRIRO
                                         I_Post iPostObj = tf.Child_I_Posts[iPostNr];
                                         // Column 2 (Inaktivering) is set to "1" so the row is read
                                         // back as an inactivation.
-                                        xlSheet.Cells[iNr + 2, 2] = "1";
-                                        xlSheet.Cells[iNr + 2, 4] = iPostObj.sFBkod;
-                                        xlSheet.Cells[iNr + 2, 5] = iPostObj.sDokumentnummer;
-                                        xlSheet.Cells[iNr + 2, 7] = iPostObj.sBladnummer;
-                                        xlSheet.Cells[iNr + 2, 9] = iPostObj.sVersion;
-                                        xlSheet.Cells[iNr + 2, 8] = iPostObj.sDokumenttypkod;
+                                        xlSheet.Cells[iNr + 2, Constants.colInaktivering] = "1";
+                                        xlSheet.Cells[iNr + 2, Constants.colFBkod] = iPostObj.sFBkod;
+                                        xlSheet.Cells[iNr + 2, Constants.colRitningsnummer] = iPostObj.sDokumentnummer;
+                                        xlSheet.Cells[iNr + 2, Constants.colBladnr] = iPostObj.sBladnummer;
+                                        xlSheet.Cells[iNr + 2, Constants.colVersion] = iPostObj.sVersion;
+                                        xlSheet.Cells[iNr + 2, Constants.colDokumenttypkod] = iPostObj.sDokumenttypkod;
                                     }
                                 }
 
@@ -631,20 +631,20 @@ namespace GALRIRO
                                                 // Column 22 is the first column after the 21
                                                 // template columns, so error text never overwrites
                                                 // user data.
-                                                xlSheet.Cells[iNr, 22] = galriroRow.sFeltext;
+                                                xlSheet.Cells[iNr, Constants.colFeltext] = galriroRow.sFeltext;
                                                 if (!errorTextHasBeenWritten)
                                                 {
-                                                    xlSheet.Cells[1, 22] = "Feltext";
-                                                    xlSheet.Cells[1, 22].Font.Bold = true;
+                                                    xlSheet.Cells[1, Constants.colFeltext] = "Feltext";
+                                                    xlSheet.Cells[1, Constants.colFeltext].Font.Bold = true;
                                                 }
-                                                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 22]).ColumnWidth = 150;
+                                                xlSheet.Cells[1, Constants.colFeltext].ColumnWidth = 150;
                                                 errorTextHasBeenWritten = true;
                                             }
                                             else
                                             {
                                                 // Error text from an earlier run is cleared on rows
                                                 // that now pass validation.
-                                                xlSheet.Cells[iNr, 22] = "";
+                                                xlSheet.Cells[iNr, Constants.colFeltext] = "";
                                             }
                                         }
                                     }
@@ -884,49 +884,49 @@ namespace GALRIRO
             try
             {
                 // Add header texts for each column
-                xlSheet.Cells[1, 1] = "Urval"; 
-                xlSheet.Cells[1, 2] = "Inaktivering";
-                xlSheet.Cells[1, 3] = "Återlämna";
-                xlSheet.Cells[1, 4] = "FB-kod";
-                xlSheet.Cells[1, 5] = "Ritningsnummer";
-                xlSheet.Cells[1, 6] = "Ritn.typ";
-                xlSheet.Cells[1, 7] = "Bladnr";
-                xlSheet.Cells[1, 8] = "Dok.typkod";
-                xlSheet.Cells[1, 9] = "Version";
-                xlSheet.Cells[1, 10] = "Bladbenämning";
-                xlSheet.Cells[1, 11] = "Formatkod";
-                xlSheet.Cells[1, 12] = "Ver.datum";
-                xlSheet.Cells[1, 13] = "Försvarssekretess";
-                xlSheet.Cells[1, 14] = "Affärssekretess";
-                xlSheet.Cells[1, 15] = "Företagsinternt";
-                xlSheet.Cells[1, 16] = "Tillhörighet (FBet)";
-                xlSheet.Cells[1, 17] = "Bildfilnamn";
-                xlSheet.Cells[1, 18] = "Överliggande ritningar";
-                xlSheet.Cells[1, 19] = "Ersätter: FB-kod+Ritningsnummer";
-                xlSheet.Cells[1, 20] = "Förrådsbet.";
-                xlSheet.Cells[1, 21] = "Egen kommentar";
+                xlSheet.Cells[1, Constants.colUrval] = "Urval"; 
+                xlSheet.Cells[1, Constants.colInaktivering] = "Inaktivering";
+                xlSheet.Cells[1, Constants.colÅterlämna] = "Återlämna";
+                xlSheet.Cells[1, Constants.colFBkod] = "FB-kod";
+                xlSheet.Cells[1, Constants.colRitningsnummer] = "Ritningsnummer";
+                xlSheet.Cells[1, Constants.colRitningstyp] = "Ritn.typ";
+                xlSheet.Cells[1, Constants.colBladnr] = "Bladnr";
+                xlSheet.Cells[1, Constants.colDokumenttypkod] = "Dok.typkod";
+                xlSheet.Cells[1, Constants.colVersion] = "Version";
+                xlSheet.Cells[1, Constants.colBladbenämning] = "Bladbenämning";
+                xlSheet.Cells[1, Constants.colFormatkod] = "Formatkod";
+                xlSheet.Cells[1, Constants.colVersionsdatum] = "Ver.datum";
+                xlSheet.Cells[1, Constants.colFörsvarssekretess] = "Försvarssekretess";
+                xlSheet.Cells[1, Constants.colAffärssekretess] = "Affärssekretess";
+                xlSheet.Cells[1, Constants.colFöretagsinternt] = "Företagsinternt";
+                xlSheet.Cells[1, Constants.colTillhörighetFBet] = "Tillhörighet (FBet)";
+                xlSheet.Cells[1, Constants.colBildfilnamn] = "Bildfilnamn";
+                xlSheet.Cells[1, Constants.colÖverliggandeRitningar] = "Överliggande ritningar";
+                xlSheet.Cells[1, Constants.colErsätterFBkodRitningsnummer] = "Ersätter: FB-kod+Ritningsnummer";
+                xlSheet.Cells[1, Constants.colFörrådsbeteckning] = "Förrådsbet.";
+                xlSheet.Cells[1, Constants.colEgenKommentar] = "Egen kommentar";
 
                 // Add comment for each field.
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 1]).AddComment("Om Urval är markerad (1), " +
+                xlSheet.Cells[1, Constants.colUrval].AddComment("Om Urval är markerad (1), " +
                 "\nså hanteras endast de markerade raderna, " +
                 "\nannars är det alla rader.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 2]).AddComment("Om Inaktivering är markerad (1), " +
+                xlSheet.Cells[1, Constants.colInaktivering].AddComment("Om Inaktivering är markerad (1), " +
                 "\nså inaktiveras ritningen på raden. " +
                 "\nFB-kod, ritn.nr, bladnr, version och dokumenttypkod måste anges." +
                 "\nTillhörighet (FBet) kan anges.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 3]).AddComment("Om Återlämna är markerad (1), " +
+                xlSheet.Cells[1, Constants.colÅterlämna].AddComment("Om Återlämna är markerad (1), " +
                 "\nså återlämnas ritningen på raden. " +
                 "\nFB-kod, ritn.nr, bladnr, version och dokumenttypkod måste anges.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 4]).AddComment("Firmabokstavskod enligt FMV, 2-5 alfanumeriska tecken." +
+                xlSheet.Cells[1, Constants.colFBkod].AddComment("Firmabokstavskod enligt FMV, 2-5 alfanumeriska tecken." +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 5]).AddComment("Ritningsnummer så som det står på dokument eller ritning, 3-27 tecken." +
+                xlSheet.Cells[1, Constants.colRitningsnummer].AddComment("Ritningsnummer så som det står på dokument eller ritning, 3-27 tecken." +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 6]).AddComment("Ritningstyp:" +
+                xlSheet.Cells[1, Constants.colRitningstyp].AddComment("Ritningstyp:" +
                 "\n0: Materielritning" +
                 "\n1: Anläggningsritning" +
                 "\n2: Dokumentförteckning" +
@@ -937,20 +937,20 @@ namespace GALRIRO
                 "\nTyp 0 används till BORIS, övriga till BRA" +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 7]).AddComment("Bladnr, högst fem siffror." +
+                xlSheet.Cells[1, Constants.colBladnr].AddComment("Bladnr, högst fem siffror." +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 8]).AddComment("Dokumenttypkod högst fem tecken." +
+                xlSheet.Cells[1, Constants.colDokumenttypkod].AddComment("Dokumenttypkod högst fem tecken." +
                 "\nFör giltiga koder, se Leveransbeskrivning bilaga 2" +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 9]).AddComment("Version anges som det är skrivet i " +
+                xlSheet.Cells[1, Constants.colVersion].AddComment("Version anges som det är skrivet i " +
                 "\nritningsdokumentet, upp till sex tecken.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 10]).AddComment("Bladbenämning, upp till 254 tecken." +
+                xlSheet.Cells[1, Constants.colBladbenämning].AddComment("Bladbenämning, upp till 254 tecken." +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 11]).AddComment("Formatkod:" +
+                xlSheet.Cells[1, Constants.colFormatkod].AddComment("Formatkod:" +
                 "\n0: A0" +
                 "\n1: A1" +
                 "\n2: A2" +
@@ -961,24 +961,24 @@ namespace GALRIRO
                 "\n" +
                 "\nObligatorisk").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 12]).AddComment("Versionsdatum, sex tecken" +
+                xlSheet.Cells[1, Constants.colVersionsdatum].AddComment("Versionsdatum, sex tecken" +
                 "\n på formatet ÅÅMMDD").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 13]).AddComment("Försvarssekretess ('1' eller blank)" +
+                xlSheet.Cells[1, Constants.colFörsvarssekretess].AddComment("Försvarssekretess ('1' eller blank)" +
                 "\nSe Leveransbeskrivning för beskrivning.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 14]).AddComment("Affärssekretess ('1' eller blank)" +
+                xlSheet.Cells[1, Constants.colAffärssekretess].AddComment("Affärssekretess ('1' eller blank)" +
                 "\nSe Leveransbeskrivning för beskrivning.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 15]).AddComment("Företagsinternt ('1' eller blank)" +
+                xlSheet.Cells[1, Constants.colFöretagsinternt].AddComment("Företagsinternt ('1' eller blank)" +
                 "\nSe Leveransbeskrivning för beskrivning.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 16]).AddComment("Objekttillhörighet (FBet) på formatet Fnnnn-nnnnnn, Fnnnnnnnnnn, " +
+                xlSheet.Cells[1, Constants.colTillhörighetFBet].AddComment("Objekttillhörighet (FBet) på formatet Fnnnn-nnnnnn, Fnnnnnnnnnn, " +
                 "\nMnnnn-nnnnnn eller Mnnnnnnnnnn, där n är en siffra." +
                 "\nFlera kan anges, separera dessa med ','-tecken." +
                 "\nObligatorisk för ny ritning. Valfri för inaktivering.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 17]).AddComment("Bildfilnamn upp till 64 alfanumeriska tecken, '_', '-' och blanktecken," +
+                xlSheet.Cells[1, Constants.colBildfilnamn].AddComment("Bildfilnamn upp till 64 alfanumeriska tecken, '_', '-' och blanktecken," +
                 "\nvarav filextension är högst 4 tecken." +
                 "\nFlera kan anges, separera dessa med ','-tecken." +
                 "\nOBS! Om denna lämnas blank behandlas den endast " +
@@ -986,32 +986,32 @@ namespace GALRIRO
                 "\nNya eller ändrade ritningar som ska behandlas " +
                 "\nmåste ha minst ett bildfilsnamn.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 18]).AddComment("Överliggande ritningar: FB-kod,Ritningsnummer, " +
+                xlSheet.Cells[1, Constants.colÖverliggandeRitningar].AddComment("Överliggande ritningar: FB-kod,Ritningsnummer, " +
                 "\nFirmabokstavskod enligt FMV, 2-5 tecken." +
                 "\nRitningsnummer så som det står på dokument eller ritning, 3-27 tecken. " +
                 "\nBåda måste anges separerade med ','-tecken." +
                 "\nFlera kan anges, separera dessa med ','-tecken.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 19]).AddComment("Ersätter: FB-kod,Ritningsnummer, " +
+                xlSheet.Cells[1, Constants.colErsätterFBkodRitningsnummer].AddComment("Ersätter: FB-kod,Ritningsnummer, " +
                 "\nFirmabokstavskod enligt FMV, 2-5 tecken." +
                 "\nRitningsnummer så som det står på dokument eller ritning, 3-27 tecken. " +
                 "\nBåda måste anges separerade med ','-tecken eller lämnas tomma.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 20]).AddComment("Förrådsbeteckning på formatet Fnnnn-nnnnnn, Fnnnnnnnnnn, " +
+                xlSheet.Cells[1, Constants.colFörrådsbeteckning].AddComment("Förrådsbeteckning på formatet Fnnnn-nnnnnn, Fnnnnnnnnnn, " +
                 "\nMnnnn-nnnnnn eller Mnnnn-nnnnnn, där n är en siffra.").
                 Shape.TextFrame.AutoSize = true;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 21]).AddComment("Egen kommentar").
+                xlSheet.Cells[1, Constants.colEgenKommentar].AddComment("Egen kommentar").
                 Shape.TextFrame.AutoSize = true;
 
 
                 // Angle of text
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 1]).Orientation = 90;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 2]).Orientation = 90;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 3]).Orientation = 90;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 11]).Orientation = 90;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 13]).Orientation = 90;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 14]).Orientation = 90;
-                ((Microsoft.Office.Interop.Excel.Range)xlSheet.Cells[1, 15]).Orientation = 90;
+                xlSheet.Cells[1, Constants.colUrval].Orientation = 90;
+                xlSheet.Cells[1, Constants.colInaktivering].Orientation = 90;
+                xlSheet.Cells[1, Constants.colÅterlämna].Orientation = 90;
+                xlSheet.Cells[1, Constants.colFormatkod].Orientation = 90;
+                xlSheet.Cells[1, Constants.colFörsvarssekretess].Orientation = 90;
+                xlSheet.Cells[1, Constants.colAffärssekretess].Orientation = 90;
+                xlSheet.Cells[1, Constants.colFöretagsinternt].Orientation = 90;
 
                 // Bold first row i.e. the headers.
                 xlSheet.UsedRange.Font.Bold = true;
@@ -1054,13 +1054,13 @@ namespace GALRIRO
                 // Hide Ritn.typ
                 if (appUsedIn == "BORIS")
                 { 
-                    xlSheet.Cells[1, 6].EntireColumn.Hidden = true;
+                    xlSheet.Cells[1, Constants.colRitningstyp].EntireColumn.Hidden = true;
                 }
                 if (appUsedIn == "BRA")
                 {
-                    xlSheet.Cells[1, 20].EntireColumn.Hidden = true;
-                    xlSheet.Cells[1, 14].EntireColumn.Hidden = true;
-                    xlSheet.Cells[1, 15].EntireColumn.Hidden = true;
+                    xlSheet.Cells[1, Constants.colFörrådsbeteckning].EntireColumn.Hidden = true;
+                    xlSheet.Cells[1, Constants.colAffärssekretess].EntireColumn.Hidden = true;
+                    xlSheet.Cells[1, Constants.colFöretagsinternt].EntireColumn.Hidden = true;
                 }
             }
             catch (Exception e)
@@ -1092,14 +1092,14 @@ namespace GALRIRO
 
             try
             {
-                xlSheet.Cells[2, 2] = "RITNINGAR GODKÄNNS HÄRMED FÖR ÖVERLÄMNING TILL FMV OCH INMATNING I B.R.A.";
-                xlSheet.Cells[2, 2].Font.Bold = true;
-                xlSheet.Cells[4, 1] = "Innehållslista:";
-                xlSheet.Cells[6, 1] = "Uppdragsgivare:";
-                xlSheet.Cells[8, 1] = "Upprättad av:";
-                xlSheet.Cells[10, 1] = "Datum:";
-                xlSheet.Cells[12, 1] = "Leverantör:";
-                xlSheet.Cells[14, 1] = "Underskrift:";
+                xlSheet.Cells[Constants.rowLevRubrik, Constants.colLevRubrik] = "RITNINGAR GODKÄNNS HÄRMED FÖR ÖVERLÄMNING TILL FMV OCH INMATNING I B.R.A.";
+                xlSheet.Cells[Constants.rowLevRubrik, Constants.colLevRubrik].Font.Bold = true;
+                xlSheet.Cells[Constants.rowLevInnehållslista, Constants.colLevLedtext] = "Innehållslista:";
+                xlSheet.Cells[Constants.rowLevUppdragsgivare, Constants.colLevLedtext] = "Uppdragsgivare:";
+                xlSheet.Cells[Constants.rowLevUpprättadAv, Constants.colLevLedtext] = "Upprättad av:";
+                xlSheet.Cells[Constants.rowLevDatum, Constants.colLevLedtext] = "Datum:";
+                xlSheet.Cells[Constants.rowLevLeverantör, Constants.colLevLedtext] = "Leverantör:";
+                xlSheet.Cells[Constants.rowLevUnderskrift, Constants.colLevLedtext] = "Underskrift:";
                 xlSheet.UsedRange.VerticalAlignment = Microsoft.Office.Interop.Excel.XlVAlign.xlVAlignBottom;
                 xlSheet.UsedRange.Rows.WrapText = false;
                 xlSheet.Cells.HorizontalAlignment = Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft;

@@ -20,13 +20,13 @@ namespace GALRIRO.helpClasses
     /// <param name="sTransfilLine">En sträng som läses in från en transaktionsfil. Beroende på postType kommer vissa tecken att flyttas om</param>
     /// <param name="postType">Hanterad som enum: 0 fungerar som O-post, 1 fungerar som U-post. Standard är noll</param>
     /// <returns>En O-klass</returns>
-    public O_Post(string sTransfilLine, int postType = 0)
+    public O_Post(string sTransfilLine, int postType = Constants.constO_post)
     {
       //Generera Id
       Id = this.GetHashCode();
 
       // A postType other than 0 or 1 leaves every field null.
-      if (postType == 0)
+      if (postType == Constants.constO_post)
       {
         // Fixed columns: type at 0, FB code at 1-5, document number at 6-32, parent FB code at
         // 33-37, parent document number from 38 to the end. A line shorter than 38 characters
@@ -37,7 +37,7 @@ namespace GALRIRO.helpClasses
         sOverliggandeFBkod = sTransfilLine.Substring(33, 5).Trim().ToUpper();
         sOverliggandeDokumentnummer = sTransfilLine.Substring(38, sTransfilLine.Length - 38).Trim();
       }
-      else if (postType == 1)
+      else if (postType == Constants.constU_post)
       {
         // A U-line is read from the child's side, so its two column pairs are swapped when it
         // becomes an O-post.

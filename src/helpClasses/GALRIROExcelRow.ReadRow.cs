@@ -8,9 +8,9 @@ namespace GALRIRO.helpClasses
     {
         /// <summary>
         /// Reads every field of one worksheet row into trimmed strings; no field is ever left null,
-        /// an empty or missing cell gives string.Empty. Column order is fixed by index, so the
-        /// spreadsheet layout must match these numbers (note 19 and 20 sit between earlier columns
-        /// in the code).
+        /// an empty or missing cell gives string.Empty. Each field is read from its column in
+        /// Constants, so the spreadsheet layout must match those numbers (the Ersätter and
+        /// Förrådsbet. columns are read between earlier columns in the code).
         /// </summary>
         public GALRIROExcelRow(Excel._Worksheet xlWorksheet, int rowNr)
         {
@@ -20,9 +20,9 @@ namespace GALRIRO.helpClasses
 
             // Convert.ToString returns null for a null cell value, which is how an empty cell is
             // detected; the cell is read twice, once for the test and once for the value.
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 1].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colUrval].Value) != null)
             {
-                sUrval = Convert.ToString(xlWorksheet.Cells[rowNr, 1].Value);
+                sUrval = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colUrval].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sUrval = System.Text.RegularExpressions.Regex.Replace(sUrval, @"\s+", "");
             }
@@ -32,9 +32,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Inaktivering
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 2].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colInaktivering].Value) != null)
             {
-                sInaktivering = Convert.ToString(xlWorksheet.Cells[rowNr, 2].Value);
+                sInaktivering = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colInaktivering].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sInaktivering = System.Text.RegularExpressions.Regex.Replace(sInaktivering, @"\s+", "");
             }
@@ -44,9 +44,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Återlämna
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 3].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colÅterlämna].Value) != null)
             {
-                sÅterlämna = Convert.ToString(xlWorksheet.Cells[rowNr, 3].Value);
+                sÅterlämna = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colÅterlämna].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sÅterlämna = System.Text.RegularExpressions.Regex.Replace(sÅterlämna, @"\s+", "");
             }
@@ -56,9 +56,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Funktionsområdets kod/beskrivning
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 4].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFBkod].Value) != null)
             {
-                sFBKod = Convert.ToString(xlWorksheet.Cells[rowNr, 4].Value);
+                sFBKod = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFBkod].Value);
                 sFBKod = sFBKod.Trim();
                 sFBKod = sFBKod.ToUpper();
                 // Uppercase is applied before removing whitespace, so "ab 12 " becomes "AB12"; the
@@ -71,10 +71,10 @@ namespace GALRIRO.helpClasses
             }
 
             //Dokumentnummer
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 5].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colRitningsnummer].Value) != null)
             {
 
-                sDokumentnummer = Convert.ToString(xlWorksheet.Cells[rowNr, 5].Value);
+                sDokumentnummer = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colRitningsnummer].Value);
                 sDokumentnummer = sDokumentnummer.Trim();
                 sDokumentnummer = sDokumentnummer.ToUpper();
                 // Here inner whitespace is collapsed to one space rather than removed, because
@@ -87,9 +87,9 @@ namespace GALRIRO.helpClasses
                 sDokumentnummer = string.Empty;
             }
 
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 20].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFörrådsbeteckning].Value) != null)
             {
-                sFbet = Convert.ToString(xlWorksheet.Cells[rowNr, 20].Value);
+                sFbet = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFörrådsbeteckning].Value);
                 sFbet = sFbet.ToUpper();
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sFbet = System.Text.RegularExpressions.Regex.Replace(sFbet, @"\s+", "");
@@ -106,9 +106,9 @@ namespace GALRIRO.helpClasses
             }
             else
             {
-                if (Convert.ToString(xlWorksheet.Cells[rowNr, 6].Value) != null)
+                if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colRitningstyp].Value) != null)
                 {
-                    sRitningstyp = Convert.ToString(xlWorksheet.Cells[rowNr, 6].Value);
+                    sRitningstyp = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colRitningstyp].Value);
                     //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                     sRitningstyp = System.Text.RegularExpressions.Regex.Replace(sRitningstyp, @"\s+", "");
                 }
@@ -120,9 +120,9 @@ namespace GALRIRO.helpClasses
 
             // Replaces column is cleaned the same way as the document number so the two can be
             // compared as equal strings.
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 19].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colErsätterFBkodRitningsnummer].Value) != null)
             {
-                sErsätter = Convert.ToString(xlWorksheet.Cells[rowNr, 19].Value);
+                sErsätter = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colErsätterFBkodRitningsnummer].Value);
                 sErsätter = sErsätter.Trim();
                 sErsätter = sErsätter.ToUpper();
                 sErsätter = System.Text.RegularExpressions.Regex.Replace(sErsätter, @"\s+", " ");
@@ -132,9 +132,9 @@ namespace GALRIRO.helpClasses
                 sErsätter = string.Empty;
             }
 
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 7].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colBladnr].Value) != null)
             {
-                sBladnummer = Convert.ToString(xlWorksheet.Cells[rowNr, 7].Value);
+                sBladnummer = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colBladnr].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sBladnummer = System.Text.RegularExpressions.Regex.Replace(sBladnummer, @"\s+", "");
             }
@@ -144,9 +144,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Dokumenttypkod
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 8].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colDokumenttypkod].Value) != null)
             {
-                sDokumenttypkod = Convert.ToString(xlWorksheet.Cells[rowNr, 8].Value);
+                sDokumenttypkod = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colDokumenttypkod].Value);
                 // Unlike most code fields this one is not uppercased, so letter case from the
                 // sheet is kept.
                 sDokumenttypkod = System.Text.RegularExpressions.Regex.Replace(sDokumenttypkod, @"\s+", "");
@@ -157,9 +157,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Bladbenämning
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 10].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colBladbenämning].Value) != null)
             {
-                sBladbenämning = Convert.ToString(xlWorksheet.Cells[rowNr, 10].Value);
+                sBladbenämning = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colBladbenämning].Value);
                 sBladbenämning = sBladbenämning.Trim();
                 // Trim first, then collapse, so a title keeps single spaces between words but none
                 // at the ends.
@@ -171,9 +171,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Version
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 9].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colVersion].Value) != null)
             {
-                sVersion = Convert.ToString(xlWorksheet.Cells[rowNr, 9].Value);
+                sVersion = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colVersion].Value);
                 sVersion = sVersion.Trim();
                 // Version is only trimmed and uppercased; inner whitespace is kept as typed.
                 sVersion = sVersion.ToUpper();
@@ -184,12 +184,12 @@ namespace GALRIRO.helpClasses
             }
 
             //Versionsdatum
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 12].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colVersionsdatum].Value) != null)
             {
                 // The date is taken as the cell's string form, so its format follows
                 // Convert.ToString on the cell value under the current culture, not the display
                 // format shown in Excel.
-                sVersionsdatum = Convert.ToString(xlWorksheet.Cells[rowNr, 12].Value);
+                sVersionsdatum = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colVersionsdatum].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sVersionsdatum = System.Text.RegularExpressions.Regex.Replace(sVersionsdatum, @"\s+", "");
             }
@@ -199,9 +199,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Formatkod
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 11].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFormatkod].Value) != null)
             {
-                sFormatkod = Convert.ToString(xlWorksheet.Cells[rowNr, 11].Value);
+                sFormatkod = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFormatkod].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sFormatkod = System.Text.RegularExpressions.Regex.Replace(sFormatkod, @"\s+", "");
             }
@@ -211,9 +211,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Försvarssekretess
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 13].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFörsvarssekretess].Value) != null)
             {
-                sFörsvarssekretess = Convert.ToString(xlWorksheet.Cells[rowNr, 13].Value);
+                sFörsvarssekretess = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFörsvarssekretess].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sFörsvarssekretess = System.Text.RegularExpressions.Regex.Replace(sFörsvarssekretess, @"\s+", "");
             }
@@ -223,9 +223,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Affärssekretess
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 14].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colAffärssekretess].Value) != null)
             {
-                sAffärssekretess = Convert.ToString(xlWorksheet.Cells[rowNr, 14].Value);
+                sAffärssekretess = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colAffärssekretess].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sAffärssekretess = System.Text.RegularExpressions.Regex.Replace(sAffärssekretess, @"\s+", "");
             }
@@ -235,9 +235,9 @@ namespace GALRIRO.helpClasses
             }
 
             //Företagsintern
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 15].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFöretagsinternt].Value) != null)
             {
-                sFöretagsinternt = Convert.ToString(xlWorksheet.Cells[rowNr, 15].Value);
+                sFöretagsinternt = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colFöretagsinternt].Value);
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sFöretagsinternt = System.Text.RegularExpressions.Regex.Replace(sFöretagsinternt, @"\s+", "");
             }
@@ -246,9 +246,9 @@ namespace GALRIRO.helpClasses
                 sFöretagsinternt = string.Empty;
             }
 
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 16].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colTillhörighetFBet].Value) != null)
             {
-                sObjektillhörighetFbet = Convert.ToString(xlWorksheet.Cells[rowNr, 16].Value);
+                sObjektillhörighetFbet = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colTillhörighetFBet].Value);
                 sObjektillhörighetFbet = sObjektillhörighetFbet.ToUpper();
                 //Fabricera bort alla whitespace som ev. finns i filen som inte syns i Excel.
                 sObjektillhörighetFbet = System.Text.RegularExpressions.Regex.Replace(sObjektillhörighetFbet, @"\s+", "");
@@ -258,9 +258,9 @@ namespace GALRIRO.helpClasses
                 sObjektillhörighetFbet = string.Empty;
             }
 
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 17].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colBildfilnamn].Value) != null)
             {
-                sBildfilnamn = Convert.ToString(xlWorksheet.Cells[rowNr, 17].Value);
+                sBildfilnamn = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colBildfilnamn].Value);
                 // The image file name is only trimmed; case and inner spaces are kept, since
                 // changing them could change which file is referred to.
                 sBildfilnamn = sBildfilnamn.Trim();
@@ -270,9 +270,9 @@ namespace GALRIRO.helpClasses
                 sBildfilnamn = string.Empty;
             }
 
-            if (Convert.ToString(xlWorksheet.Cells[rowNr, 18].Value) != null)
+            if (Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colÖverliggandeRitningar].Value) != null)
             {
-                sÖverliggande = Convert.ToString(xlWorksheet.Cells[rowNr, 18].Value);
+                sÖverliggande = Convert.ToString(xlWorksheet.Cells[rowNr, Constants.colÖverliggandeRitningar].Value);
                 sÖverliggande = sÖverliggande.Trim();
                 sÖverliggande = sÖverliggande.ToUpper();
                 // Parent reference gets the same normalisation as the document number so it can be
