@@ -14,9 +14,7 @@ namespace GALRIRO.helpClasses
         /// </summary>
         public bool CheckBildfilnamn(string PsBildfilnamn)
         {
-            if (PsBildfilnamn.Contains(
-
-                @"""")) return false;
+            if (PsBildfilnamn.Contains(@"""")) return false;
             if (PsBildfilnamn.Contains(@":")) return false;
             if (PsBildfilnamn.Contains("?")) return false;
             if (PsBildfilnamn.Contains("<")) return false;
@@ -29,8 +27,8 @@ namespace GALRIRO.helpClasses
             // This is the length from the last dot to the end, dot included. For "plan.tif" it is
             // 8 - 4 = 4, so 3 to 5 allows an extension of 2 to 4 characters.
             int iExtension = PsBildfilnamn.Length - PsBildfilnamn.LastIndexOf(".");
-            if ((iExtension) < 3) return false;
-            if ((iExtension) > 5) return false;
+            if (iExtension < 3) return false;
+            if (iExtension > 5) return false;
             return true;
         }
 
@@ -354,7 +352,7 @@ namespace GALRIRO.helpClasses
                         {
                             int liPos = lsBildfilnamn.IndexOf(",");
                             lsUseText = lsBildfilnamn.Substring(0, liPos);
-                            if ((lsUseText.Length) > 64)
+                            if (lsUseText.Length > 64)
                             {
                                 sFeltext = (string.IsNullOrEmpty(sFeltext) ? "" : sFeltext + "\n")
                                     + "Bildfilnamn är för långt, högst 64 tecken är tillåtet.";
@@ -370,7 +368,7 @@ namespace GALRIRO.helpClasses
                         }
                         // The part after the last comma. If it is empty because of a trailing
                         // comma, it is accepted.
-                        if ((lsBildfilnamn.Length) > 64)
+                        if (lsBildfilnamn.Length > 64)
                         {
                             sFeltext = (string.IsNullOrEmpty(sFeltext) ? "" : sFeltext + "\n")
                                 + "Bildfilnamn är för långt, högst 64 tecken är tillåtet.";
@@ -386,7 +384,7 @@ namespace GALRIRO.helpClasses
                     }
                     else
                     {
-                        if ((lsBildfilnamn.Length) > 64)
+                        if (lsBildfilnamn.Length > 64)
                         {
                             sFeltext = (string.IsNullOrEmpty(sFeltext) ? "" : sFeltext + "\n")
                                 + "Bildfilnamn är för långt, högst 64 tecken är tillåtet.";
